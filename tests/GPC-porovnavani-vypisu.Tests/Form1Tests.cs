@@ -52,16 +52,13 @@ public class Form1Tests
 
             var grid = (DataGridView)Field(form, "dataGridViewResults");
             string Cell(int row, string column) => grid.Rows[row].Cells[column].Value?.ToString();
+            string[] Column(string column) => Enumerable.Range(0, grid.Rows.Count).Select(r => Cell(r, column)).ToArray();
 
             Assert.Equal(5, grid.Rows.Count);
-            Assert.Equal(new[] { "0001001", "0001002", null, "0001003", "0001004" },
-                Enumerable.Range(0, 5).Select(r => Cell(r, "VariableSymbol")));
-            Assert.Equal(new[] { "Nájemné leden", "Žluťoučký kůň", null, "Jen v prvním", "Jen ve druhém" },
-                Enumerable.Range(0, 5).Select(r => Cell(r, "Description")));
-            Assert.Equal(new[] { (-1500m).ToString("F2"), 250.5m.ToString("F2"), null, (-99m).ToString("F2"), null },
-                Enumerable.Range(0, 5).Select(r => Cell(r, "Částka1")));
-            Assert.Equal(new[] { (-1500m).ToString("F2"), 260.5m.ToString("F2"), null, null, 12m.ToString("F2") },
-                Enumerable.Range(0, 5).Select(r => Cell(r, "Částka2")));
+            Assert.Equal(new[] { "0001001", "0001002", null, "0001003", "0001004" }, Column("VariableSymbol"));
+            Assert.Equal(new[] { "Nájemné leden", "Žluťoučký kůň", null, "Jen v prvním", "Jen ve druhém" }, Column("Description"));
+            Assert.Equal(new[] { (-1500m).ToString("F2"), 250.5m.ToString("F2"), null, (-99m).ToString("F2"), null }, Column("Částka1"));
+            Assert.Equal(new[] { (-1500m).ToString("F2"), 260.5m.ToString("F2"), null, null, 12m.ToString("F2") }, Column("Částka2"));
             var different = new[] { false, true, false, true, true };
             Assert.Equal(different, Enumerable.Range(0, 5).Select(r => (bool)grid.Rows[r].Cells["IsDifferent"].Value));
             Assert.Equal("Zpráva pro příjemce", Cell(2, "RecipientMessage"));
