@@ -129,11 +129,14 @@ namespace GPC_porovnavani_vypisu
         private List<GPCComparisonResult> MergeAndCompareGPCData(List<GPCRecord> data1, List<GPCRecord> data2)
         {
             List<GPCComparisonResult> mergedResults = new List<GPCComparisonResult>();
+            List<GPCRecord> unmatched2 = new List<GPCRecord>(data2);
 
             foreach (var record1 in data1)
             {
-                var matchingRecord = data2.FirstOrDefault
-                (r => r.VariableSymbol == record1.VariableSymbol && r.Description == record1.Description);
+                var matchingRecord = unmatched2.FirstOrDefault
+                (r => r.VariableSymbol == record1.VariableSymbol && r.Description == record1.Description
+                    && r.Type == record1.Type && r.RecipientMessage == record1.RecipientMessage);
+                unmatched2.Remove(matchingRecord);
 
                 mergedResults.Add(new GPCComparisonResult
                 {
@@ -148,16 +151,13 @@ namespace GPC_porovnavani_vypisu
                     TransactionDate2 = matchingRecord?.TransactionDate,
                     Description = record1.Description,
                     RecipientMessage = record1.RecipientMessage,
-                    IsDifferent = record1.Amount != matchingRecord?.Amount
+                    IsDifferent = matchingRecord == null || record1.Amount != matchingRecord.Amount
                 });
             }
 
             foreach (var record2 in data2)
             {
-                var matchingRecord = data1.FirstOrDefault
-                (r => r.VariableSymbol == record2.VariableSymbol && r.Description == record2.Description);
-
-                if (matchingRecord == null)
+                if (unmatched2.Contains(record2))
                 {
                     mergedResults.Add(new GPCComparisonResult
                     {

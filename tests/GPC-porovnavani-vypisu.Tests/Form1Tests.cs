@@ -79,6 +79,23 @@ public class Form1Tests
     }
 
     [Fact]
+    public void PairsEachRecordOfTheSecondFileOnce()
+    {
+        string Splátka(string amount) => Line075("0000000000000456", amount, "2", "0000001005", "Splátka");
+        string file1 = WriteGpc(Splátka("000000010000"), Splátka("000000020000"), "078" + "Zpráva A".PadRight(70), "078" + "Zpráva B".PadRight(70));
+        string file2 = WriteGpc(Splátka("000000010000"), Splátka("000000020000"), Splátka("000000030000"), "078" + "Zpráva B".PadRight(70));
+
+        using (var form = new Form1())
+        {
+            var results = ((IEnumerable)Call(form, "MergeAndCompareGPCData", Call(form, "ParseGPCFile", file1), Call(form, "ParseGPCFile", file2)))
+                .Cast<Form1.GPCComparisonResult>();
+
+            Assert.Equal(new[] { $"{100m:F2}|{100m:F2}||False", $"{200m:F2}|{200m:F2}||False", "||Zpráva A|True", "||Zpráva B|False", $"|{300m:F2}||True" },
+                results.Select(r => string.Join("|", r.Částka1, r.Částka2, r.RecipientMessage, r.IsDifferent)));
+        }
+    }
+
+    [Fact]
     public void ReadsMessageRecordsAndSkipsOtherRecords()
     {
         string file = WriteGpc(Header,
